@@ -4,6 +4,7 @@ using UnityEngine;
 
 GameScene.Load();
 GUIManager gui = GUIManager.instance;
+Show();
 string line;
 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
@@ -44,6 +45,11 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         // Unity logs an exception thrown by a button's handler and the game goes on.
         Console.WriteLine(e.GetBaseException().Message);
     }
+    Show();
+}
+
+void Show()
+{
     GameObject player = gui.player;
     string screens = string.Join(", ", new[] { gui.UIHomeScreen, gui.UIGameplay, gui.UIPauseScreen, gui.UILevelFailed }.Where(s => s.activeSelf).Select(s => s.name));
     Console.WriteLine("state " + GameManager.instance.gameState + "; shown: " + screens + "; player " + (player.activeSelf ? "shown" : "hidden")

@@ -33,6 +33,7 @@ public class GUIManager : MonoBehaviour
     void Start()
     {
         instance = this;
+        LoadAllData();
     }
 
     // Update is called once per frame
@@ -112,9 +113,10 @@ public class GUIManager : MonoBehaviour
         player.GetComponent<PlayerController>().score = 0;
         player.GetComponent<PlayerController>().total_FrontFlips = 0;
         player.GetComponent<PlayerController>().total_BackFlips = 0;
-        // WindupRotation must be zeroed with the counters, or the rotation left from the last run
-        // would count toward the first flip.
+        // WindupRotation and currentRotation must be reset with the counters, or the rotation left
+        // from the last run would count toward the first flip.
         player.GetComponent<PlayerController>().WindupRotation = 0;
+        player.GetComponent<PlayerController>().currentRotation = player.transform.eulerAngles.z;
         text_Score_Gameplay.text = string.Empty + player.GetComponent<PlayerController>().score;
         text_FrontFlip_Gameplay.text = string.Empty + player.GetComponent<PlayerController>().total_FrontFlips;
         text_BackFlip_Gameplay.text = string.Empty + player.GetComponent<PlayerController>().total_BackFlips;
@@ -156,6 +158,12 @@ public class GUIManager : MonoBehaviour
         text_Score_LevelFailed.text = string.Empty + PlayerController.instance.score;
         text_FrontFlip_LevelFailed.text = string.Empty + PlayerController.instance.total_FrontFlips;
         text_BackFlip_LevelFailed.text = string.Empty + PlayerController.instance.total_BackFlips;
+
+        if (PlayerController.instance.score > highest_Score)
+        {
+            highest_Score = PlayerController.instance.score;
+            SaveAllData();
+        }
     }
 
     public void Restart()
@@ -166,9 +174,11 @@ public class GUIManager : MonoBehaviour
 
     public void SaveAllData()
     {
+        PlayerPrefs.SetInt("highest_Score", highest_Score);
     }
 
     public void LoadAllData()
     {
+        highest_Score = PlayerPrefs.GetInt("highest_Score");
     }
 }

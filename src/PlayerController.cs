@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour
     public static PlayerController instance;
     private float flips;
     private float deltaRotation;
-    private float currentRotation;
+    public float currentRotation;
     public float WindupRotation;
     public bool isDown_Right;
     public bool isDown_Left;
@@ -67,6 +67,7 @@ public class PlayerController : MonoBehaviour
                 total_FrontFlips += 1;
                 score += 100;
                 GUIManager.instance.text_Score_Gameplay.text = string.Empty + score;
+                GUIManager.instance.text_FrontFlip_Gameplay.text = string.Empty + total_FrontFlips;
             }
             isExecuteOnce = false;
 
@@ -82,6 +83,7 @@ public class PlayerController : MonoBehaviour
                 total_BackFlips += 1;
                 score += 100;
                 GUIManager.instance.text_Score_Gameplay.text = string.Empty + score;
+                GUIManager.instance.text_BackFlip_Gameplay.text = string.Empty + total_BackFlips;
             }
             isExecuteOnce = false;
         }

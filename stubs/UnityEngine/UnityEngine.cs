@@ -2,6 +2,7 @@
 // the example and the tests call. Engine plays the part of Unity's player loop.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -222,6 +223,29 @@ namespace UnityEngine
         {
             timesPlayed++;
             Console.WriteLine("sound: " + gameObject.name);
+        }
+    }
+
+    // Keeps its values in a small file in the working directory, so that they last from one start to the next.
+    public static class PlayerPrefs
+    {
+        const string file = "PlayerPrefs.txt";
+
+        public static void SetInt(string key, int value)
+        {
+            Dictionary<string, int> values = Read();
+            values[key] = value;
+            File.WriteAllLines(file, values.Select(v => v.Key + "=" + v.Value));
+        }
+
+        public static int GetInt(string key)
+        {
+            return Read().GetValueOrDefault(key);
+        }
+
+        static Dictionary<string, int> Read()
+        {
+            return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
         }
     }
 
