@@ -71,7 +71,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object exists)
         {
-            return exists is GameObject obj && Engine.objects.Contains(obj);
+            return Engine.objects.Contains(exists as GameObject ?? (exists as Component)?.gameObject);
         }
     }
 
