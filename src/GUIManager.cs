@@ -106,6 +106,8 @@ public class GUIManager : MonoBehaviour
         // Clears held input so a button held during the last run doesn't rotate the new one.
         player_script.isDown_Left = false;
         player_script.isDown_Right = false;
+        // Cancels the level-failed screen still pending from a run that has just ended.
+        player_script.CancelInvoke();
         // Undoes the Sleep applied when a run ended on a bad landing.
         player.GetComponent<Rigidbody2D>().WakeUp();
         player.transform.position = Spawnpoint_Player.transform.position;

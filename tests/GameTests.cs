@@ -160,6 +160,10 @@ public class GameTests
         Assert.Equal(0, Angle);
         Hold(-120);
         Assert.Equal("0", gui.text_Score_Gameplay.text);
+        GameScene.Land();
+        gui.Restart();
+        Engine.RunFrames(60);
+        Assert.Equal(GameManager.GameState.Gameplay, GameManager.instance.gameState);
     }
 
     [Fact]

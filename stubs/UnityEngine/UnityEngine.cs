@@ -142,6 +142,11 @@ namespace UnityEngine
         {
             Engine.invokes.Add((this, methodName, Engine.frame + (int)Math.Round(time * Engine.framesPerSecond)));
         }
+
+        public void CancelInvoke()
+        {
+            Engine.invokes.RemoveAll(v => v.behaviour == this);
+        }
     }
 
     public struct Vector3
