@@ -132,12 +132,12 @@ public class PlayerController : MonoBehaviour
                 // stops Update at once.
                 GetComponent<Rigidbody2D>().Sleep();
                 GameManager.instance.gameState = GameManager.GameState.LevelFailed;
-                Invoke(nameof(X),1);
+                Invoke(nameof(Display_LevelFailed), 1);
             }
         }
     }
 
-    void X()
+    void Display_LevelFailed()
     {
         GUIManager.instance.Display_LevelFailed();
     }
