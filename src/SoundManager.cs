@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
-    public UnityEngine.AudioSource audioSource_1;
-    public UnityEngine.AudioSource audioSource_2;
-    public UnityEngine.AudioSource audioSource_3;
+    public AudioSource audioSource_1;
+    public AudioSource audioSource_2;
+    public AudioSource audioSource_3;
     public static SoundManager instance;
 
     private void Awake()
