@@ -57,7 +57,7 @@ public class GameTests
         Assert.Equal(gui.Spawnpoint_Player.transform.position, player.transform.position);
         Assert.Equal("0 0 0", Gameplay);
         Assert.True(gui.text_Left_Gameplay.gameObject.activeSelf && gui.text_Right_Gameplay.gameObject.activeSelf);
-        Engine.RunFrames(2 * 60);
+        Engine.RunFrames(2 * Engine.framesPerSecond);
         Assert.False(gui.text_Left_Gameplay.gameObject.activeSelf || gui.text_Right_Gameplay.gameObject.activeSelf);
     }
 
@@ -116,7 +116,7 @@ public class GameTests
         Hold(30);
         Assert.Equal(angle, Angle);
         Assert.False(gui.UILevelFailed.activeSelf);
-        Engine.RunFrames(60);
+        Engine.RunFrames(Engine.framesPerSecond);
         Assert.True(gui.UILevelFailed.activeSelf);
         Assert.Equal("100 1 0", gui.text_Score_LevelFailed.text + " " + gui.text_FrontFlip_LevelFailed.text + " " + gui.text_BackFlip_LevelFailed.text);
     }
@@ -150,7 +150,7 @@ public class GameTests
         Hold(60);
         GameScene.Land();
         gui.Button_Left_Down();
-        Engine.RunFrames(60);
+        Engine.RunFrames(Engine.framesPerSecond);
         int sounds = ButtonSounds;
         gui.Restart();
         Engine.RunFrames(1);
@@ -162,7 +162,7 @@ public class GameTests
         Assert.Equal("0", gui.text_Score_Gameplay.text);
         GameScene.Land();
         gui.Restart();
-        Engine.RunFrames(60);
+        Engine.RunFrames(Engine.framesPerSecond);
         Assert.Equal(GameManager.GameState.Gameplay, GameManager.instance.gameState);
     }
 
@@ -174,14 +174,14 @@ public class GameTests
         Hold(-180);
         Hold(60);
         GameScene.Land();
-        Engine.RunFrames(60);
+        Engine.RunFrames(Engine.framesPerSecond);
         Assert.Equal(200, gui.highest_Score);
         gui.Restart();
         Engine.RunFrames(1);
         Hold(-180);
         Hold(60);
         GameScene.Land();
-        Engine.RunFrames(60);
+        Engine.RunFrames(Engine.framesPerSecond);
         Assert.Equal(200, gui.highest_Score);
         GameScene.Load();
         Assert.Equal(200, GUIManager.instance.highest_Score);
